@@ -408,8 +408,10 @@ public class TouchManager : MonoBehaviour
 			touch.position = Input.mousePosition;
 			touch.deltaPosition = Input.mousePosition - (Vector3)lastMousePos; // more correctly you would need a Update that detects changes in deltaPosition
 			// The Ended tracker stays mapped until the next frame. HandleTouches then finds it not
-			// updated and ends it, and End sends nothing.
-			fingerIdMapping[-1].Update(touch);
+			// updated and ends it, and End sends nothing. A press that began before this manager
+			// started (in the scene before a load) has no tracker and is ignored.
+			if (fingerIdMapping.TryGetValue(-1, out currentTouch))
+				currentTouch.Update(touch);
 			if (isMultiTouch)
 			{
 				touch.fingerId = -2;
@@ -437,7 +439,8 @@ public class TouchManager : MonoBehaviour
 			touch.phase = TouchPhase.Moved;
 			touch.position = Input.mousePosition;
 			touch.deltaPosition = Input.mousePosition - (Vector3)lastMousePos; // more correctly you would need a Update that detects changes in deltaPosition
-			fingerIdMapping[-1].Update(touch);
+			if (fingerIdMapping.TryGetValue(-1, out currentTouch))
+				currentTouch.Update(touch);
 			if (isMultiTouch)
 			{
 				touch.fingerId = -2;
