@@ -145,7 +145,9 @@ public static class Scenes
 		// Panels in front of the camera.
 		GameObject lockMenu = Make("LockMenu", 0, 0, 20, view);
 		Text("lockText", "This level needs the full version.", 0, 2, 0, lockMenu.transform);
-		Button("lockMenuButton", "Menu", 0, -2, 0, new Vector3(4, 1.5f, 0.5f), lockMenu.transform).AddComponent<ButtonClickSendMessage>().TargetGameObject = back;
+		ButtonClickSendMessage lockMenuButton = Button("lockMenuButton", "Menu", 0, -2, 0, new Vector3(4, 1.5f, 0.5f), lockMenu.transform).AddComponent<ButtonClickSendMessage>();
+		lockMenuButton.TargetGameObject = back;
+		lockMenuButton.TargetEvent = "pressed";
 		lockMenu.SetActive(false);
 
 		GameObject message = Text("lockedMessage", "This tile is locked: free one of its sides first.", 0, 8, 20, view);
