@@ -36,9 +36,9 @@ public class LockTests : World
 
 	class Receiver : MonoBehaviour
 	{
-		public int started;
+		public int calls;
 
-		void StartGame() { started++; }
+		void StartGame() { calls++; }
 	}
 
 	static GameReleaserOld OldReleaser(out Receiver scene, out GameObject lockMenu)
@@ -59,10 +59,10 @@ public class LockTests : World
 	{
 		GameReleaserOld releaser = OldReleaser(out Receiver scene, out GameObject lockMenu);
 		Assert.True(lockMenu.activeSelf);
-		Assert.Equal(0, scene.started);
+		Assert.Equal(0, scene.calls);
 		releaser.StartGame();
 		Assert.False(lockMenu.activeSelf);
-		Assert.Equal(1, scene.started);
+		Assert.Equal(1, scene.calls);
 	}
 
 	[Fact]
@@ -71,6 +71,6 @@ public class LockTests : World
 		AppStore.SetFullVersionBought(true);
 		OldReleaser(out Receiver scene, out GameObject lockMenu);
 		Assert.False(lockMenu.activeSelf);
-		Assert.Equal(1, scene.started);
+		Assert.Equal(1, scene.calls);
 	}
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !Dead(o); }
 		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object other) { return other is Object o ? this == o : other == null && Dead(this); }
+		public override bool Equals(object other) { return ReferenceEquals(this, other) || other == null && Dead(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		// Takes effect at the end of the frame.
