@@ -60,8 +60,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -328,8 +326,6 @@ namespace UnityEngine
 			if (newParent.gameObject.isAsset)
 				Engine.MakeAsset(gameObject);
 		}
-
-		internal IEnumerable<Transform> Children { get { return children; } }
 
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 

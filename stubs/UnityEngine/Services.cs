@@ -28,7 +28,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Escape, LeftControl, LeftAlt }
+	public enum KeyCode { Escape, LeftControl, LeftAlt }
 
 	public struct Touch
 	{
