@@ -37,7 +37,7 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Camera(string name, Vector3 position, float fieldOfView)
+	static GameObject MakeCamera(string name, Vector3 position, float fieldOfView)
 	{
 		GameObject go = Make(name, position.x, position.y, position.z);
 		go.AddComponent<Camera>().fieldOfView = fieldOfView;
@@ -59,9 +59,9 @@ public static class Scenes
 	static void BuildMenu()
 	{
 		Managers();
-		GameObject startCamera = Camera("StartCamera", new Vector3(0, 0, -10), 60);
+		GameObject startCamera = MakeCamera("StartCamera", new Vector3(0, 0, -10), 60);
 		startCamera.tag = "MainCamera";
-		GameObject swipeCamera = Camera("SwipeCamera", new Vector3(100, 0, -2), 30);
+		GameObject swipeCamera = MakeCamera("SwipeCamera", new Vector3(100, 0, -2), 30);
 		swipeCamera.GetComponent<Camera>().enabled = false;
 		Make("menuAudio", 0, 0, 0).AddComponent<MahjongAudio>().softWood = Sound("softWood");
 
@@ -107,7 +107,7 @@ public static class Scenes
 		GameObject boardCenter = Make("boardCenter", 0, 0, 0);
 
 		// The camera looks down on the board from above its lower edge.
-		GameObject cam = Camera("Main Camera", new Vector3(0, 32, -80), 60);
+		GameObject cam = MakeCamera("Main Camera", new Vector3(0, 32, -80), 60);
 		cam.tag = "MainCamera";
 		cam.transform.LookAt(boardCenter.transform);
 		Transform view = cam.transform;
