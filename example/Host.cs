@@ -18,11 +18,16 @@ public static class Host
 	}
 
 	// Pressed at the first point, moved to the second over several frames, released; left Control
-	// and Alt held throughout when asked.
+	// and Alt held throughout when asked. Control goes down a frame earlier with the cursor at the
+	// screen's centre, where the second finger's mirror point stays unless Alt moves it along.
 	public static void Drag(Vector2 from, Vector2 to, bool ctrl, bool alt)
 	{
 		if (ctrl)
+		{
+			Engine.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 			Engine.keys.Add(KeyCode.LeftControl);
+			Engine.Frame();
+		}
 		if (alt)
 			Engine.keys.Add(KeyCode.LeftAlt);
 		Engine.mouseButton = true;
