@@ -68,20 +68,22 @@ public static class Scenes
 		Button("playButton", "Play", 0, 0, 0, new Vector3(3, 1.5f, 0.5f)).AddComponent<ButtonChangeCamera>();
 		Button("menuBackButton", "Back", 100, -0.45f, 0, new Vector3(0.4f, 0.12f, 0.1f)).AddComponent<ButtonChangeCamera>().menuStatus = MenuStateManager.START_MENU;
 
-		// One page per level of the data, one unit apart, as SwipeMenu01 moves the group by pages.
+		GameObject manager = Make("menuStateManager", 0, 0, 0);
+		MenuStateManager menu = manager.AddComponent<MenuStateManager>();
+		SwipeMenu01 swipe = manager.AddComponent<SwipeMenu01>();
+
+		// One page per level of the data, spread evenly over the distance SwipeMenu01 moves the
+		// group (its maxXPos - minXPos).
 		GameObject group = Make("menuBoxGroup", 100, 0, 0);
 		MahjongLevel[] levels = MahjongGameConfigLoader.load("languageMahjong").levels;
 		Transform[] pages = new Transform[levels.Length];
 		for (int i = 0; i < levels.Length; i++)
 		{
-			GameObject page = Button("page_" + levels[i].name, levels[i].nr + " / 30\n" + levels[i].title.Replace("\\n", "\n"), i, 0, 0, new Vector3(0.5f, 0.4f, 0.1f), group.transform);
+			GameObject page = Button("page_" + levels[i].name, levels[i].nr + " / 30\n" + levels[i].title.Replace("\\n", "\n"), i * (swipe.maxXPos - swipe.minXPos) / (levels.Length - 1), 0, 0, new Vector3(0.5f, 0.4f, 0.1f), group.transform);
 			page.AddComponent<ButtonStartGame>().targetLevelName = levels[i].name;
 			pages[i] = page.transform;
 		}
 
-		GameObject manager = Make("menuStateManager", 0, 0, 0);
-		MenuStateManager menu = manager.AddComponent<MenuStateManager>();
-		SwipeMenu01 swipe = manager.AddComponent<SwipeMenu01>();
 		swipe.obj = pages;
 		swipe.menuBoxGroup = group.transform;
 		swipe.dot = new Texture2D[] { Art("dot") as Texture2D, Art("dotActive") as Texture2D };

@@ -54,7 +54,7 @@ public class MenuTests : World
 		Assert.Equal(100, GroupX(), 2);
 		Host.Tap(1000, 384);
 		Host.Wait(1);
-		Assert.Equal(99, GroupX(), 2);
+		Assert.Equal(100, Find("page_pagoda").transform.position.x, 2);
 		Assert.Equal("2 at (496, 651)", Assert.Single(Engine.guiLabels));
 		Host.Tap(20, 384);
 		Host.Wait(1);

@@ -72,7 +72,7 @@ public class TouchTests : World
 	[Fact]
 	public void MovingTooFarOrLeavingTheColliderCancelsTheTap()
 	{
-		Setup(out Probe probe);
+		TouchManager manager = Setup(out Probe probe);
 		Fingers(TouchPhase.Began, (512, 384, 0, 0));
 		Fingers(TouchPhase.Moved, (523, 384, 11, 0));
 		Fingers(TouchPhase.Ended, (523, 384, 0, 0));
@@ -84,6 +84,13 @@ public class TouchTests : World
 		Fingers(TouchPhase.Moved, (512, 384, 0, 0));
 		Fingers(TouchPhase.Ended, (512, 384, 0, 0));
 		Assert.Equal(new[] { "Down", "Leave", "Over", "Drag", "Up" }, probe.got);
+
+		probe.got.Clear();
+		manager.registerLongPress = false;
+		Fingers(TouchPhase.Began, (512, 384, 0, 0));
+		Fingers(TouchPhase.Moved, (523, 384, 11, 0));
+		Fingers(TouchPhase.Ended, (523, 384, 0, 0));
+		Assert.DoesNotContain("Tap", probe.got);
 	}
 
 	[Fact]

@@ -16,8 +16,10 @@ public class MahjongAudio : MonoBehaviour {
 	public virtual void Awake () {
 		if (instance == null)
 			instance = this;
-		else if (instance != this)
+		else if (instance != this) {
 			Destroy (this);
+			return;
+		}
 		mainAudioSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
 		mainAudioSource.playOnAwake = false;
 	}

@@ -72,7 +72,7 @@ public class MahjongTileBox : MonoBehaviour {
 			this.gameObject.AddComponent(typeof(ConstantForce));
 			
 			// rising up
-			this.GetComponent<Rigidbody>().AddForce(Physics.gravity * 10, ForceMode.Impulse);
+			this.GetComponent<Rigidbody>().AddForce(-Physics.gravity * 10, ForceMode.Impulse);
 			
 			// rotate
 			this.GetComponent<Rigidbody>().AddForceAtPosition((this.transform.position-collinfo.gameObject.transform.position).normalized*5, collinfo.contacts[0].point, ForceMode.Impulse);

@@ -76,8 +76,9 @@ public class SwipeMenu01 : MonoBehaviour
 			return;
 		//setting the X position of the parent object
 		Vector3 tmpPos = menuBoxGroup.position;
-		// The group moves left as smoothValue grows, measured from its x at Start.
-		tmpPos.x = startX - swipeCtrl.smoothValue;
+		// The group moves left as smoothValue grows, measured from its x at Start: the last page
+		// moves it by xDist.
+		tmpPos.x = startX - swipeCtrl.smoothValue * swipeSmoothFactor * xDist;
 		menuBoxGroup.position = tmpPos;			
 	}
 	public virtual void OnGUI () 

@@ -137,7 +137,7 @@ public class TouchTracker
 		else if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 		{
 		
-			if (trackLongPress)
+			if (trackLongPress || touchAsButton)
 			{
 				sumMoved += touch.deltaPosition;
 				// Uses the net sum of deltas, compared squared. With pressMaxMove 10, moving 6 px
