@@ -38,30 +38,22 @@ public class GUIResizer : MonoBehaviour {
 		float ratio = Mathf.Max( Screen.width, Screen.height )/MAX_SCREEN_WIDTH; 
 		
 		// calculation the new insets
-		float newWidth;
-		newWidth = ratio * originalInset.width;
 		Rect inset = GetComponent<GUITexture>().pixelInset;
-		inset.width = newWidth;
+		inset.width = ratio * originalInset.width;
 		GetComponent<GUITexture>().pixelInset = inset;
 		
-		float newHeight;
-		newHeight = ratio * originalInset.height;
 		inset = GetComponent<GUITexture>().pixelInset;
-		inset.height = newHeight;
+		inset.height = ratio * originalInset.height;
 		GetComponent<GUITexture>().pixelInset = inset;
 		
-		float newX;
 		// Position is scaled by the same ratio as size, so the button keeps its place relative to
 		// a 2048-pixel layout.
-		newX = ratio * originalInset.x;
 		inset = GetComponent<GUITexture>().pixelInset;
-		inset.x = newX;
+		inset.x = ratio * originalInset.x;
 		GetComponent<GUITexture>().pixelInset = inset;
 		
-		float newY;
-		newY = ratio * originalInset.y;
 		inset = GetComponent<GUITexture>().pixelInset;
-		inset.y = newY;
+		inset.y = ratio * originalInset.y;
 		GetComponent<GUITexture>().pixelInset = inset;
 		
 		

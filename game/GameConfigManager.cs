@@ -41,9 +41,9 @@ public class GameConfigManager : MonoBehaviour {
 		return null;
 	}
 	MahjongLevel[] levels = config.levels;
-	for (int level_1 = 0; level_1 < levels.Length; level_1++){
-		if (levels[level_1].name == levelName){
-			return levels[level_1];
+	for (int i = 0; i < levels.Length; i++){
+		if (levels[i].name == levelName){
+			return levels[i];
 		}
 	}
 	return null;

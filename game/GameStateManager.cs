@@ -54,7 +54,7 @@ public class GameStateManager : MonoBehaviour {
 	
 	}
 	public virtual void showScoreScreen() {
-		PlayMakerFSM playManager = (PlayMakerFSM)GameObject.Find("playManager").GetComponent<PlayMakerFSM>();
+		PlayMakerFSM playManager = GameObject.Find("playManager").GetComponent<PlayMakerFSM>();
 		if (playManager != null){
 			playManager.Fsm.Event("toScoreScreen");
 		}

@@ -20,7 +20,7 @@ public class MahjongScene : MonoBehaviour {
 		// Voice tags 1 to 12. Pair ids above 12 are ignored by SetAudio, so those pairs have no
 		// voice.
 		MahjongAudio.Audio().SetAudioSources (12);
-		int value = new int ();
+		int value = 0;
 		Quaternion lookAtOrigin = GameObject.Find("BackgroundPlane").transform.rotation;
 		tileFactory = new MahjongTileFactory();
 		tileFactory.Init();

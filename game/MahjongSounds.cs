@@ -13,10 +13,9 @@ public class MahjongSounds : MonoBehaviour {
 	}
 	
 	public static void tap () {
-		MahjongSounds script = null;
 		// Needs a MahjongSounds and an AudioSource on the main camera. PlayOneShot at volume 0.1
 		// lets taps overlap.
-		script = Camera.main.gameObject.GetComponent(typeof(MahjongSounds)) as MahjongSounds;
+		MahjongSounds script = Camera.main.gameObject.GetComponent(typeof(MahjongSounds)) as MahjongSounds;
 		Camera.main.GetComponent<AudioSource>().PlayOneShot(script.tapSound, 0.1f);
 	}
 	

@@ -118,8 +118,7 @@ public class MahjongTile {
 				MessageControl.Instance.ShowMessage();
 				
 				// play shake animation of this tile
-				Animation anim = null;
-				anim = (Animation)box.GetComponent(typeof(Animation));
+				Animation anim = (Animation)box.GetComponent(typeof(Animation));
 				if( anim != null)	anim.Play("shakeAnim1");
 				
 				// plus also shake animtation of the neibghbours

@@ -129,13 +129,12 @@ public class MahjongTileFactory {
 	// count only the active tiles
 	public int getNumberOfActiveTiles()
 	{
-		bool activity = true;
 		int numberOfActiveTiles = 0;
 		for(int i = 0; i<this.tiles.Count; i++)
 		{
 			// Every tile is dereferenced here, so this and the selection methods assume the list
 			// holds no nulls.
-			if(this.tiles[i].active == activity)
+			if(this.tiles[i].active)
 			{
 				numberOfActiveTiles += 1;
 			}
@@ -146,9 +145,8 @@ public class MahjongTileFactory {
 	// returns the selected tile or null if nothing is selected
 	public MahjongTile getSelectedTile()
 	{
-		foreach (MahjongTile tile in this.tiles)
+		foreach (MahjongTile currTile in this.tiles)
 		{
-			MahjongTile currTile = (MahjongTile)tile;
 			if(currTile.isSelected())
 			{
 				return currTile;
@@ -162,16 +160,14 @@ public class MahjongTileFactory {
 	{
 		// A tile is locked only when active tiles sit directly left and right of it on the same
 		// level and row; one free side is enough. Tiles on other levels are not considered.
-		bool activity = true;
 		bool selectable = true;
 		bool leftNeighbourFound = false;
 		bool rightNeighbourFound = false;
 		
 		// go through all tiles and check if there are active neighbours on the left or right side of the target tile
-		foreach (MahjongTile m in this.tiles)
+		foreach (MahjongTile currTile in this.tiles)
 		{
-			MahjongTile currTile = (MahjongTile)m;
-			if(currTile.active == activity)
+			if(currTile.active)
 			{
 				if(currTile.gridLevel == targetTile.gridLevel)
 				{

@@ -19,7 +19,7 @@ public class buttonTouchTapPlayMaker01 : MonoBehaviour {
 	{
 		if(targetGameObject != null )
 		{	
-			PlayMakerFSM scriptFsm = (PlayMakerFSM)targetGameObject.GetComponent<PlayMakerFSM>();
+			PlayMakerFSM scriptFsm = targetGameObject.GetComponent<PlayMakerFSM>();
 			scriptFsm.Fsm.Event(targetEvent);
 		}
 	}
